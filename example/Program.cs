@@ -142,7 +142,7 @@ public static class Scenes
 
 public static class Program
 {
-	static void Run(float seconds)
+	public static void Run(float seconds)
 	{
 		for (float t = 0; t < seconds; t += 0.1f)
 			Engine.Frame(0.1f);

@@ -19,12 +19,6 @@ public class JobTests
 		Scenes.Setup();
 	}
 
-	static void Run(float seconds)
-	{
-		for (float t = 0; t < seconds; t += 0.1f)
-			Engine.Frame(0.1f);
-	}
-
 	static T Open<T>(string scene, string holder)
 	{
 		Application.LoadLevel(scene);
@@ -92,16 +86,16 @@ public class JobTests
 		Assert.Equal("2", Application.loadedLevelName);
 		Assert.True(Handheld.activityIndicatorStarted);
 		Assert.Equal(AndroidActivityIndicatorStyle.Large, Handheld.style);
-		Run(1);
+		Program.Run(1);
 		var old = GameManagerLevel1.instance;
 		old.UILoadLevel(-1);
 		Assert.False(old);
 		Assert.Equal("2", Application.loadedLevelName);
 		Assert.Equal(0, Time.timeSinceLevelLoad);
 		Level("1").UILoadLevel(3, 1);
-		Run(0.5f);
+		Program.Run(0.5f);
 		Assert.Equal("1", Application.loadedLevelName);
-		Run(0.6f);
+		Program.Run(0.6f);
 		Assert.Equal("3", Application.loadedLevelName);
 	}
 
@@ -109,7 +103,7 @@ public class JobTests
 	public void DelayedLoadOfMissingLevelFallsBackToMainMenu()
 	{
 		Level().UILoadLevel(9, 1);
-		Run(1.1f);
+		Program.Run(1.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -166,7 +160,7 @@ public class JobTests
 		Assert.Equal(5, PlayerPrefs.GetInt("LevelIndex"));
 		Assert.False(level.score.gameObject.activeSelf);
 		Assert.True(level.continueButton.activeSelf);
-		Run(1.1f);
+		Program.Run(1.1f);
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
@@ -201,7 +195,7 @@ public class JobTests
 		Assert.Null(GameObject.Find("Asteroid"));
 		Level();
 		player = GameObject.Find("Spaceship");
-		Run(2.5f);
+		Program.Run(2.5f);
 		GameObject.Find("Asteroid").SendMessage("OnCollisionEnter", new Collision { gameObject = player });
 		Assert.Equal(75, player.GetComponent<HealthAndStats>().hitPoints);
 	}
@@ -298,7 +292,7 @@ public class JobTests
 		AdColony.hasVideo = false;
 		var fallbacks = Chartboost.videosShown;
 		ads.PlayV4VCAd("zone", false, false);
-		Run(0.2f);
+		Program.Run(0.2f);
 		Assert.Equal(fallbacks + 1, Chartboost.videosShown);
 		AdColony.hasVideo = true;
 		PlayerPrefs.SetInt("isAdsFree", 100);
@@ -318,9 +312,9 @@ public class JobTests
 		Engine.Frame(0.1f);
 		Assert.True(enemy.sWanderer.enabled && !enemy.sPursuiter.enabled);
 		Assert.Equal(GameObject.Find("Spaceship").transform.position, enemy.sTether.TetherPosition);
-		Run(1);
+		Program.Run(1);
 		Assert.Equal(4, Count("Laser Shot(Clone)"));
-		Run(enemy.sTimer);
+		Program.Run(enemy.sTimer);
 		Assert.True(enemy.sPursuiter.enabled && !enemy.sWanderer.enabled);
 		enemy.transform.position = new Vector3(0, 0, 20);
 		Engine.Frame(0.1f);
@@ -368,13 +362,13 @@ public class JobTests
 		var message = text.text;
 		for (int i = 1; i <= 3; i++)
 		{
-			Run(0.2f);
+			Program.Run(0.2f);
 			Assert.Equal(message.Substring(0, i), text.text);
 		}
-		Run(8);
+		Program.Run(8);
 		Assert.Equal(message, text.text);
 		Assert.True(text.gameObject.activeSelf);
-		Run(2);
+		Program.Run(2);
 		Assert.False(text.gameObject.activeSelf);
 	}
 
