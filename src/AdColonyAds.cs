@@ -91,9 +91,11 @@ public class AdColonyAds : MonoBehaviour
 
     IEnumerator ShowVideoAd()
     {
-        // Each call adds another subscription, while OnDisable removes only one of each.
+        // Removing first keeps one subscription of each, which OnDisable removes.
+        Chartboost.didFailToLoadRewardedVideo -= FailedToLoad;
         Chartboost.didFailToLoadRewardedVideo += FailedToLoad;
         Chartboost.cacheRewardedVideo(CBLocation.GameOver);
+        Chartboost.didCompleteRewardedVideo -= VideoWatchedCompletely;
         Chartboost.didCompleteRewardedVideo += VideoWatchedCompletely;
 
         // Polls about once per frame until Chartboost reports a cached video for this location.
@@ -106,6 +108,8 @@ public class AdColonyAds : MonoBehaviour
 
     void FailedToLoad(CBLocation arg1, CBImpressionError arg2)
     {
+        // Stops the polling in ShowVideoAd, so no video shows later.
+        StopAllCoroutines();
     }
 
     void VideoWatchedCompletely(CBLocation arg1, int arg2)

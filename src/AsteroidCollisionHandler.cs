@@ -24,7 +24,8 @@ public class AsteroidCollisionHandler : MonoBehaviour
 		else
 		{
 			HealthAndStats health= col.gameObject.GetComponent<HealthAndStats>();
-			health.InputDamage(collisionDamage);
+			if(health)
+				health.InputDamage(collisionDamage);
 		}
 	}
 }

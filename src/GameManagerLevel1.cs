@@ -131,13 +131,19 @@ void OnDisable()
 	}
 	IEnumerator ShowVideoAd()
 	{
+		// Removing first keeps one subscription of each however often Continue is pressed.
+		Chartboost.didFailToLoadRewardedVideo -= FailedToLoad;
 		Chartboost.didFailToLoadRewardedVideo += FailedToLoad;
 		Chartboost.cacheRewardedVideo(CBLocation.GameOver);
+		Chartboost.didCompleteRewardedVideo -= VideoWatchedCompletely;
 		Chartboost.didCompleteRewardedVideo += VideoWatchedCompletely;
 		loadingAdWindow.SetActive(true);
-		// Polls every frame until the GameOver rewarded video is cached, then shows it.
+		// Polls every frame until the GameOver rewarded video is cached, then shows it. A hidden
+		// window means the load failed or a video was watched, so polling stops.
 		while (!Chartboost.hasRewardedVideo(CBLocation.GameOver))
 		{
+			if (!loadingAdWindow.activeSelf)
+				yield break;
 			yield return new WaitForSeconds(0);
 		}
 		
@@ -161,9 +167,9 @@ void OnDisable()
 	{
 		statsAchieved += increment;
 
-		// Reaching or passing the target opens complete menu 3. With a target of 10, the tenth
+		// Reaching or passing the target opens complete menu 3, once. With a target of 10, the tenth
 		// kill ends the level.
-		if(statsAchieved >=targetLevelStats)
+		if(statsAchieved >=targetLevelStats && statsAchieved-increment <targetLevelStats)
 		{
 			UILevelCompleteMenu(3);
 		}

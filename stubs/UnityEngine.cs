@@ -189,7 +189,7 @@ namespace UnityEngine
 			{
 				Call("Update", null);
 				foreach (var r in routines.ToArray())
-					if (r.frame < Engine.frameCount && Time.time >= r.until && this)
+					if (r.frame < Engine.frameCount && Time.time >= r.until && this && routines.Contains(r))
 						Resume(r);
 			}
 		}
@@ -209,10 +209,19 @@ namespace UnityEngine
 			Resume(new Routine { body = routine });
 		}
 
+		/// <summary>
+		/// Also ends a coroutine that calls it, once that coroutine yields.
+		/// </summary>
+		public void StopAllCoroutines()
+		{
+			routines = new List<Routine>();
+		}
+
 		void Resume(Routine r)
 		{
+			var running = routines;
 			routines.Remove(r);
-			if (!r.body.MoveNext())
+			if (!r.body.MoveNext() || running != routines)
 				return;
 			var wait = r.body.Current as WaitForSeconds;
 			r.until = Time.time + (wait == null ? 0 : wait.seconds);

@@ -198,6 +198,7 @@ public class JobTests
 		Program.Run(2.5f);
 		GameObject.Find("Asteroid").SendMessage("OnCollisionEnter", new Collision { gameObject = player });
 		Assert.Equal(75, player.GetComponent<HealthAndStats>().hitPoints);
+		GameObject.Find("Asteroid").SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.Find("Pickup") });
 	}
 
 	static void AssertNear(Transform pickup, Transform player, float range)
@@ -247,11 +248,16 @@ public class JobTests
 		var player = Find<HealthAndStats>("Spaceship");
 		player.InputDamage(100);
 		level.UIContinue();
+		level.UIContinue();
 		Assert.True(level.loadingAdWindow.activeSelf);
 		Engine.Frame(0.1f);
 		Assert.Equal(90, player.hitPoints);
 		Assert.True(level.continueButton.activeSelf);
 		Assert.False(level.loadingAdWindow.activeSelf);
+		var oldButton = level.continueButton;
+		Level().UIContinue();
+		Engine.Frame(0.1f);
+		Assert.False(oldButton.activeSelf);
 	}
 
 	[Fact]
