@@ -7,11 +7,11 @@ public class OnScreenPositionIndicator : MonoBehaviour {
     public GameObject indicatorGO = null;
     public GameObject playerGO = null;
 
-    private Image imgl = null;
+    private Image indicatorImage = null;
 
     // Use this for initialization
     void Start () {
-        if (indicatorGO) imgl = indicatorGO.GetComponent<Image>();
+        if (indicatorGO) indicatorImage = indicatorGO.GetComponent<Image>();
 	}
 	
 	// Update is called once per frame
@@ -23,7 +23,7 @@ public class OnScreenPositionIndicator : MonoBehaviour {
     public void SetIndicator()
     {
         var screenPoint = Camera.main.WorldToScreenPoint(transform.position);
-        var ScreenCenter = indicatorGO.transform.parent as RectTransform;
+        var indicatorParent = indicatorGO.transform.parent as RectTransform;
 
         var vectorToTarget = playerGO.transform.InverseTransformPoint(transform.position);
         // The target counts as in view only when it is in front of the player (positive local z)
@@ -31,13 +31,13 @@ public class OnScreenPositionIndicator : MonoBehaviour {
         // to 45% alpha.
         if (vectorToTarget.z > 0f && screenPoint.x > 0 && screenPoint.x < Screen.width && screenPoint.y > 0 && screenPoint.y < Screen.height)
         {
-            if (imgl)
-                imgl.color = new Color(1, 1, 1, 0.45f);
+            if (indicatorImage)
+                indicatorImage.color = new Color(1, 1, 1, 0.45f);
         }
         else
         {
-            if (imgl)
-                imgl.color = new Color(1, 1, 1, 1);
+            if (indicatorImage)
+                indicatorImage.color = new Color(1, 1, 1, 1);
 
             var screenCenter = new Vector2(Screen.width / 2, Screen.height / 2);
             var trueTargetPosition = screenPoint - (Vector3)screenCenter;
@@ -59,7 +59,7 @@ public class OnScreenPositionIndicator : MonoBehaviour {
         Vector2 localPos;
         // Passing a null camera matches a Screen Space Overlay canvas. The marker is shown and
         // moved only when the conversion succeeds.
-        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(ScreenCenter, screenPoint, null, out localPos))
+        if (RectTransformUtility.ScreenPointToLocalPointInRectangle(indicatorParent, screenPoint, null, out localPos))
         {
             indicatorGO.SetActive(true);
             indicatorGO.transform.localPosition = localPos;
