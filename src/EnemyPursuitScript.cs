@@ -112,9 +112,7 @@ public class EnemyPursuitScript : MonoBehaviour
 	{
         RaycastHit hit;
         // True if a sphere of the given radius hits anything straight ahead.
-        bool b = Physics.SphereCast(transform.position, radius, transform.forward, out hit);
-
-		return b;
+        return Physics.SphereCast(transform.position, radius, transform.forward, out hit);
 	}
 
 	void OnDrawGizmosSelected() 

@@ -21,7 +21,7 @@ public class HealthAndStats : MonoBehaviour
 	{
 		if(healthBar)
 		{
-		healthBar.fillAmount=(float)hitPoints/(float)maxHealth;
+		healthBar.fillAmount=(float)hitPoints/maxHealth;
 		}
 	}
 	public void InputDamage(int damage)

@@ -25,7 +25,7 @@ public class PickUpScript : MonoBehaviour {
     {
         if (col.tag.Equals("Player"))
         {
-            var itemGO = Instantiate(particleOnTrigger, transform.position, Quaternion.identity) as GameObject;
+            Instantiate(particleOnTrigger, transform.position, Quaternion.identity);
             GameManagerLevel1.instance.UtilStatsSetter(1);
             if (playerGO)
                 RepositoinMySelf();
