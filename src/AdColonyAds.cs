@@ -11,20 +11,20 @@ public class AdColonyAds : MonoBehaviour
     /// Static, so the count carries over between instances and scene loads within one run, but
     /// starts again at zero each time the app starts.
     /// </summary>
-    static int isSecondShow = 0;
+    static int startCount = 0;
 
     void Start() // Use this for initialization 
     {
         // The count goes up before the ads-free check, so the turns keep alternating even for
         // players who bought ad removal.
-        isSecondShow++;
+        startCount++;
         if (PlayerPrefs.GetInt("isAdsFree") == 100)
         {
             return;
         }
         Initialize();
         // Only every second Start plays an ad: the 2nd, 4th and so on.
-        if(isSecondShow%2 ==0)
+        if(startCount%2 ==0)
             PlayV4VCAd(zoneID, false, false);
     }
 

@@ -273,7 +273,7 @@ public class JobTests
 
 	static void ResetStarts()
 	{
-		typeof(AdColonyAds).GetField("isSecondShow", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
+		typeof(AdColonyAds).GetField("startCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 	}
 
 	[Fact]
