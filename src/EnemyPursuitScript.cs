@@ -72,8 +72,8 @@ public class EnemyPursuitScript : MonoBehaviour
 		        // ship and two units forward.
 		        Vector3 position = transform.position + transform.right * point.x + transform.up * point.y + transform.forward * point.z;
 
-		        Transform el = (Transform)Instantiate(laserShotPrefab, position, transform.rotation);
-		        el.GetComponent<SU_LaserShot>().firedBy = transform;
+		        Transform laserShot = (Transform)Instantiate(laserShotPrefab, position, transform.rotation);
+		        laserShot.GetComponent<SU_LaserShot>().firedBy = transform;
 		    }
 			
 			if(soundEffectFire!=null)

@@ -8,11 +8,11 @@ public class GameManager : MonoBehaviour
 	/// Values below 0.5, such as pause and fail at 0, show the banner, and higher values hide it.
 	/// The same value sets both volume and game speed, so 0 also mutes.
 	/// </summary>
-	protected void TimeScaleSetter(float i)
+	protected void TimeScaleSetter(float scale)
 	{
 		try
 		{
-		if(i >= -1f && i <0.5f)
+		if(scale >= -1f && scale <0.5f)
 			GoogleAdsManager.bannerView.Show();
 		else
 			GoogleAdsManager.bannerView.Hide();
@@ -23,8 +23,8 @@ public class GameManager : MonoBehaviour
 			Debug.Log(e.ToString());
 		}
 
-		AudioListener.volume = i;
-		Time.timeScale = i;
+		AudioListener.volume = scale;
+		Time.timeScale = scale;
 	}
 	/// <summary>
 	/// Only menuArray[index] is activated. An out-of-range index hides every menu.
